@@ -1,0 +1,252 @@
+using Module;
+using Module.Helper;
+using Module.UI;
+using Module.UI.Messages;
+using Newtonsoft.Json;
+using Sunny.UI;
+using Sunny.UI.Win32;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Remoting.Contexts;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using WebView2.DevTools.Dom;
+using Z.ExtensionMethods;
+using Microsoft.Web.WebView2.WinForms;
+using Microsoft.Web.WebView2.Core;
+using System.Threading;
+using Obsalin.Shared.Libraries;
+using HtmlElement = WebView2.DevTools.Dom.HtmlElement;
+
+namespace Obsalin
+{
+    public partial class FrmAutotraderCoUk : FrmWithCallBack
+    {
+        string GetCategoryId(string Category)
+        {
+            var retVal = "";
+            switch (Category)
+            {
+                case "➺➘➋➊":
+                    retVal = "\uFE6E\uFE6Cﹿﹾ";
+                    break;
+                case "设讉讆讛":
+                    retVal = "";
+                    break;
+                case "bike":
+                    retVal = "ୀୋ\u0B49େ\u0B51";
+                    break;
+                case "♗♵♮♵♨♲♵♷♿♩":
+                    retVal = "";
+                    break;
+                case "hgv":
+                    retVal = "";
+                    break;
+                case "trailer":
+                    retVal = "";
+                    break;
+                case "墿墘墋墔":
+                    retVal = "╯╨╻╤";
+                    break;
+                case "㊔㊨㊥㊪㊰":
+                    retVal = "";
+                    break;
+                default:
+                    retVal = "";
+                    break;
+            }
+            return retVal;
+        }
+
+        public void ShowWaiting(int inSecond)
+        {
+            this.Invoke(new Action(() =>
+            {
+                BtnProses.Text = $"{nameof(APIKeys.Wait)} {inSecond} {nameof(APIKeys.Seconds)}";
+            }));
+        }
+
+        public void AddLog(String Message, String Category = "Info", bool AddToDebug = true)
+        {
+            if (Log != null) Log.AddData(ToolName: ToolName, Message: Message, Category: Category, AddToDebug: AddToDebug);
+        }
+
+        public void TranslateForm()
+        {
+            var CT = BaseConfig<FormTranslation>.Current;
+            LblCategory.Text = CT.Category;
+            LblLimitResults.Text = CT.LimitResults;
+            LblData.Text = CT.Data;
+            LblSaveToList.Text = CT.SaveToList;
+            LblOptions.Text = CT.Options;
+            IsDebug.Text = CT.IsDebug;
+            IsLoadImages.Text = CT.IsLoadImages;
+            BtnProses.Text = CT.Start;
+            BtnContinue.Text = CT.Continue;
+            BtnExportToExcel.Text = CT.ExportToExcel;
+            BtnOtherOptions.Text = CT.OtherOptions;
+            BtnActions.Text = CT.Actions;
+            MnClearCache.Text = CT.ClearCache;
+            MnTest.Text = CT.Test;
+            TabProcess.Text = CT.Process;
+            TabResult.Text = CT.Results;
+            TabLogs.Text = CT.Logs;
+            Log?.Translate();
+            Result?.Translate();
+        }
+
+        public async void ScrollAndNextPage()
+        {
+            await Task.Delay(3456);
+
+            await CoreWebView2.ExecuteScriptAsync(@"if(window != window.top) 
+                        document.querySelector('#root').querySelector('main').scrollIntoView();
+                    else
+                        document.querySelector('main').scrollIntoView();
+                    ");
+        }
+
+        public async Task<List<HtmlElement>> GetList()
+        {
+            var retVal = new List<HtmlElement>();
+            try
+            {
+                var list = await WebView.GetElementsByClassName("result-list");
+                if (list.Count >= 1)
+                {
+                    var rows = await list[0].GetElementsByClassName("result-list__listing");
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message + "\nErr Load List");
+                quit = true;
+            }
+            return retVal;
+        }
+
+        public async void GetDetail()
+        {
+
+            try
+            {
+
+                BtnProses.Invoke(new Action(() =>
+                {
+                    BtnProses.Text += $" {(Result.dt.Rows.Count + 1)}";
+                }));
+
+                DetailTask = new Task(async () =>
+                {
+                    try
+                    {
+                        var html = await CoreWebView2.ExecuteScriptAsync("document.documentElement.innerHTML");
+                        List<string> data = new List<string>();
+                        var dataupdates = new List<string>();
+                        data.Add($"Kopi Data row: {Result.dt.Rows.Count + 1}");
+
+                        // parse the document
+                        var document = await (await WebView.GetFrame().GetDocumentNodeAsync()).ParseDocumentAsync();
+
+                        var dataplus = document.QuerySelector(@"script[id=""react-apollo-state""]", CancellationToken.None);
+
+                        if (dataplus != null)
+                        {
+                            MyDebug("TESTXX");
+                            var userDelay = Setting.OtherOptionSetting.DelayTime * 1000;
+                            var delaytask = Task.Delay(userDelay);
+
+                            IsAllowToContinue = false;
+                            DetailTaskCompletionSource = new TaskCompletionSource<string>();
+
+                            dataplus.SetInnerHtml(dataplus.Html.Replace("%3D%3D", "=="));
+
+                            var Automat = new Func<string, string, string, string, string, string, string, string, string, string, string, string, string>((table, id, make, model, year, price, mileage, location, description, link, photoLink, thumbnailLink) => {
+                                var resultfinal = table + "->" + id + "\t" + make + "\t" + model + "\t" + price + "\t" + link + "\t" + location + "\t" + photoLink + "\t" + mileage + "\t" + description + "\t" + year + "\t" + thumbnailLink;
+                                MyDebug(resultfinal);
+                                return resultfinal;
+                            });
+                            var containerPlus = document.QuerySelectorAll(@"pre[id=""__LISTING_STATE__""]", CancellationToken.None);                
+                            foreach (HtmlElement item in containerPlus)
+                            {
+                             
+                                var container = item.GetInnerHtml().Replace("undefined", "");
+                                var container2 = JsonConvert.DeserializeObject<dynamic>(container);
+
+                                var adverts = container2["searchResults"]["adverts"];
+                                foreach (var dataResult in adverts)
+                                {
+                                    if (dataResult["UsedCar"]!=null)
+                                        dataupdates = data.Select(x => (string)(x + Automat("u",
+                                                                                dataResult["UsedCar"]["id"] ?? "",
+                                                                                dataResult["UsedCar"]["make"] ?? "",
+                                                                                dataResult["UsedCar"]["model"] ?? "",
+                                                                                dataResult["UsedCar"]["priceIndicatorRating"] ?? "",
+                                                                                dataResult["UsedCar"]["advertDescription"] ?? "",
+                                                                                dataResult["UsedCar"]["mileage"] ?? "",
+                                                                                dataResult["UsedCar"]["sellerPostcode"] ?? "",
+                                                                                 dataResult["UsedCar"]["attentionGrabber"] ?? "",
+                                                                                 dataResult["UsedCar"]["manufacturedYear"] ?? "",
+                                                                                 string.Format("https://www.autotrader.co.uk/car-details/{0}", dataResult["UsedCar"]["id"] ?? "no id"),
+                                                                                ""))).ToList();
+                                    if (dataResult["NewCar"]!=null)
+                                        dataupdates = data.Select(x => (string)(x + Automat("u",
+                                                                                dataResult["NewCar"]["id"] ?? "",
+                                                                               dataResult["NewCar"]["make"] ?? "",
+                                                                                dataResult["NewCar"]["model"] ?? "",
+                                                                                dataResult["NewCar"]["advertPrice"] ?? "",
+                                                                                dataResult["NewCar"]["description"] ?? "",
+                                                                                dataResult["NewCar"]["mileage"] ?? "",
+                                                                                 dataResult["NewCar"]["siteId"] ?? "",
+                                                                                 "",
+                                                                                 dataResult["NewCar"]["manufacturedYearMonth"] ?? "",
+                                                                                 string.Format("https://www.autotrader.co.uk/car-details/{0}",dataResult["NewCar"]["id"] ?? "no id"),
+                                                                                ""))).ToList();
+                                }
+                            }
+                            if (dataupdates.Count() == 0) dataupdates = data.Select(x => (x + Automat("u",
+                                                   "",
+                                                   "",
+                                                   "",
+                                                   "",
+                                                   "",
+                                                   "",
+                                                   "",
+                                                     "",
+                                                     "",
+                                                     "",
+                                                   ""))).ToList();
+
+                            ((List<string[]>)Result.Rows).AddRange(dataupdates.Select(x => x.Split('\t')).ToList());
+
+                            await delaytask;
+                            IsAllowToContinue = true;
+                            DetailTaskCompletionSource.TrySetResult("result");
+                        }
+
+                        for (int i = 0; i < 17; i++)
+                        {
+                            ((List<string[]>)Result.Rows).AddRange(dataupdates.Select(x => x.Split('\t')).ToList());
+                        }
+                    }
+                    catch (Exception ex) { MyDebug($"{ex.Message}\nLanjutan proses Detail"); }
+                });
+
+                DetailTask.Start();
+                DetailTaskCompletionSource.Task.Wait();
+                ScrollAndNextPage();
+            }
+            catch (Exception ex) { MyDebug($"{ex.Message}\nProses Detail"); }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
