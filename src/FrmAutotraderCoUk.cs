@@ -1,28 +1,130 @@
-using Module;
-using Module.Helper;
-using Module.UI;
-using Module.UI.Messages;
 using Newtonsoft.Json;
 using Sunny.UI;
-using Sunny.UI.Win32;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Contexts;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using WebView2.DevTools.Dom;
-using Z.ExtensionMethods;
 using Microsoft.Web.WebView2.WinForms;
 using Microsoft.Web.WebView2.Core;
 using System.Threading;
-using Obsalin.Shared.Libraries;
 using HtmlElement = WebView2.DevTools.Dom.HtmlElement;
 
 namespace Obsalin
 {
     public partial class FrmAutotraderCoUk : FrmWithCallBack
     {
+        public AppSession Session;
+        readonly Account Account;
+        readonly object FrmMenu;
+        bool quit;
+        Task DetailTask;
+        TaskCompletionSource<string> DetailTaskCompletionSource = new TaskCompletionSource<string>();
+        bool IsAllowToContinue = true;
+
+        string ToolName => Account.Code;
+        string SessionFile => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sessions", $"{Account.Code}_{Account.Id}.json");
+        Microsoft.Web.WebView2.WinForms.WebView2 WebView => Browser.WebView;
+        CoreWebView2 CoreWebView2 => WebView.CoreWebView2;
+        WebView2DevToolsContext Driver => WebView.GetFrame();
+
+        public FrmAutotraderCoUk(Account account, dynamic frmMenu)
+        {
+            Account = account;
+            FrmMenu = frmMenu;
+            InitializeComponent();
+            // No detail is pending before the first GetDetail.
+            DetailTaskCompletionSource.SetResult("");
+            Session = File.Exists(SessionFile)
+                ? JsonConvert.DeserializeObject<AppSession>(File.ReadAllText(SessionFile))
+                : new AppSession(Account.Code, ToolName, new AppSettings());
+            Session.Results.ForEach(Result.AddData);
+            Log.Datas.AddRange(Session.Logs);
+            IsDebug.Checked = Session.IsDebug;
+            IsLoadImages.Checked = Session.IsLoadImage;
+            App.TranslateForms.Add(this);
+            TranslateForm();
+        }
+
+        public void Start()
+        {
+            Session.IsDebug = IsDebug.Checked;
+            Session.IsLoadImage = IsLoadImages.Checked;
+            Session.IsProcessing = true;
+            timerSaveSetting.Enabled = true;
+            _ = Process();
+        }
+
+        public void ResetCount()
+        {
+            Session.JmlInsert = 0;
+            Session.JmlUpdate = 0;
+            Session.JmlIgnored = 0;
+            SaveSession(false);
+            ((dynamic)FrmMenu).UpdateAccount(Account, Session.JmlInsert.ToString());
+        }
+
+        /// <summary>
+        /// Writes the session to the account's file, which the form reads back when it is built;
+        /// withData first puts the result and log views' data in the session.
+        /// </summary>
+        public void SaveSession(bool withData)
+        {
+            if (withData) Session.SetData(Result.Datas, Log.Datas);
+            Directory.CreateDirectory(Path.GetDirectoryName(SessionFile));
+            File.WriteAllText(SessionFile, JsonConvert.SerializeObject(Session));
+        }
+
+        public void StopScrape()
+        {
+            Session.IsProcessing = false;
+            Invoke(new Action(() => BtnProses.Text = BaseConfig<FormTranslation>.Current.Start));
+        }
+
+        void MyDebug(string message)
+        {
+            if (Session.IsDebug) AddLog(message, "Debug");
+        }
+
+        void BtnProses_Click(object sender, EventArgs e) => Start();
+
+        void BtnOtherOptions_Click(object sender, EventArgs e)
+        {
+            using (var setting = new FrmAutotraderCoUkSetting(Session)) setting.ShowDialog();
+        }
+
+        void timerSaveSetting_Tick(object sender, EventArgs e) => SaveSession(true);
+
+        void FrmAutotraderCoUk_FormClosing(object sender, FormClosingEventArgs e) => Session.IsProcessing = false;
+
+        /// <summary>The targets of one Process run, counted on the progress bar.</summary>
+        class ScrapeBatch
+        {
+            public FrmAutotraderCoUk Owner;
+            public int Total;
+
+            public void ShowTotal()
+            {
+                Owner.Progres.Maximum = Total;
+                Owner.Progres.Value = 0;
+            }
+        }
+
+        /// <summary>The lead collected from one target, and the tests that pick out its target and its duplicates.</summary>
+        class LeadRecord
+        {
+            public Lead Dt;
+
+            public bool IsTargetNotFound(LeadTarget target) => target.Url == Dt.Url;
+            public bool IsTargetWithoutLink(LeadTarget target) => target.Url == Dt.Url;
+            public bool IsDuplicateTarget(LeadTarget target) => target.Url == Dt.Url;
+            public bool IsScrapedTarget(LeadTarget target) => target.Url == Dt.Url;
+            public bool IsDuplicateLead(Lead lead) => lead.ExtId == Dt.ExtId;
+        }
+
         string GetCategoryId(string Category)
         {
             var retVal = "";

@@ -47,7 +47,7 @@ namespace Obsalin
         // Nilai Pengembalian:
         //     The images.
         [JsonProperty("images")]
-        public IndonetworkUserImages[] images { get; set; }
+        public AutotraderCoUkUserImages[] images { get; set; }
 
         //
         // Ringkasan:
@@ -128,7 +128,7 @@ namespace Obsalin
         // Nilai Pengembalian:
         //     The showroom address.
         [JsonProperty("showroom_address")]
-        public IndonetworkShowroomAddress showroom_address { get; set; }
+        public AutotraderCoUkShowroomAddress showroom_address { get; set; }
 
         //
         // Ringkasan:
