@@ -218,6 +218,7 @@ namespace Obsalin
                 if (list.Count >= 1)
                 {
                     var rows = await list[0].GetElementsByClassName("result-list__listing");
+                    retVal = rows;
                 }
             }
             catch (Exception ex)
@@ -264,7 +265,7 @@ namespace Obsalin
 
                             dataplus.SetInnerHtml(dataplus.Html.Replace("%3D%3D", "=="));
 
-                            var Automat = new Func<string, string, string, string, string, string, string, string, string, string, string, string, string>((table, id, make, model, year, price, mileage, location, description, link, photoLink, thumbnailLink) => {
+                            var Automat = new Func<object, object, object, object, object, object, object, object, object, object, object, object, string>((table, id, make, model, year, price, mileage, location, description, link, photoLink, thumbnailLink) => {
                                 var resultfinal = table + "->" + id + "\t" + make + "\t" + model + "\t" + price + "\t" + link + "\t" + location + "\t" + photoLink + "\t" + mileage + "\t" + description + "\t" + year + "\t" + thumbnailLink;
                                 MyDebug(resultfinal);
                                 return resultfinal;
@@ -280,7 +281,7 @@ namespace Obsalin
                                 foreach (var dataResult in adverts)
                                 {
                                     if (dataResult["UsedCar"]!=null)
-                                        dataupdates = data.Select(x => (string)(x + Automat("u",
+                                        dataupdates.AddRange(data.Select(x => (string)(x + Automat("u",
                                                                                 dataResult["UsedCar"]["id"] ?? "",
                                                                                 dataResult["UsedCar"]["make"] ?? "",
                                                                                 dataResult["UsedCar"]["model"] ?? "",
@@ -291,9 +292,9 @@ namespace Obsalin
                                                                                  dataResult["UsedCar"]["attentionGrabber"] ?? "",
                                                                                  dataResult["UsedCar"]["manufacturedYear"] ?? "",
                                                                                  string.Format("https://www.autotrader.co.uk/car-details/{0}", dataResult["UsedCar"]["id"] ?? "no id"),
-                                                                                ""))).ToList();
+                                                                                ""))));
                                     if (dataResult["NewCar"]!=null)
-                                        dataupdates = data.Select(x => (string)(x + Automat("u",
+                                        dataupdates.AddRange(data.Select(x => (string)(x + Automat("u",
                                                                                 dataResult["NewCar"]["id"] ?? "",
                                                                                dataResult["NewCar"]["make"] ?? "",
                                                                                 dataResult["NewCar"]["model"] ?? "",
@@ -304,7 +305,7 @@ namespace Obsalin
                                                                                  "",
                                                                                  dataResult["NewCar"]["manufacturedYearMonth"] ?? "",
                                                                                  string.Format("https://www.autotrader.co.uk/car-details/{0}",dataResult["NewCar"]["id"] ?? "no id"),
-                                                                                ""))).ToList();
+                                                                                ""))));
                                 }
                             }
                             if (dataupdates.Count() == 0) dataupdates = data.Select(x => (x + Automat("u",
