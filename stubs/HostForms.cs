@@ -78,7 +78,7 @@ namespace Obsalin
     public class LogView : GroupBox
     {
         public readonly List<Log> Datas = new List<Log>();
-        readonly ListBox lines = new ListBox { Dock = DockStyle.Fill };
+        readonly ListBox lines = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
 
         public LogView()
         {
