@@ -281,6 +281,9 @@ namespace Obsalin
             {
                 Exception ex = exception;
                 AddLog(string.Format("eny", stage, ex.Message), "\uF2DC\uF2EB\uF2EB\uF2F6\uF2EB", true);
+                StopScrape();
+                timerSaveSetting.Enabled = false;
+                SaveSession(false);
             }
         }
     }

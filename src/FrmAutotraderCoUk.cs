@@ -22,7 +22,7 @@ namespace Obsalin
         readonly object FrmMenu;
         bool quit;
         Task DetailTask;
-        TaskCompletionSource<string> DetailTaskCompletionSource = new TaskCompletionSource<string>();
+        TaskCompletionSource<string> DetailTaskCompletionSource;
         bool IsAllowToContinue = true;
 
         string ToolName => Account.Code;
@@ -36,8 +36,6 @@ namespace Obsalin
             Account = account;
             FrmMenu = frmMenu;
             InitializeComponent();
-            // No detail is pending before the first GetDetail.
-            DetailTaskCompletionSource.SetResult("");
             Session = File.Exists(SessionFile)
                 ? JsonConvert.DeserializeObject<AppSession>(File.ReadAllText(SessionFile))
                 : new AppSession(Account.Code, ToolName, new AppSettings());
@@ -240,6 +238,7 @@ namespace Obsalin
                     BtnProses.Text += $" {(Result.dt.Rows.Count + 1)}";
                 }));
 
+                DetailTaskCompletionSource = new TaskCompletionSource<string>();
                 DetailTask = new Task(async () =>
                 {
                     try
@@ -261,11 +260,10 @@ namespace Obsalin
                             var delaytask = Task.Delay(userDelay);
 
                             IsAllowToContinue = false;
-                            DetailTaskCompletionSource = new TaskCompletionSource<string>();
 
                             dataplus.SetInnerHtml(dataplus.Html.Replace("%3D%3D", "=="));
 
-                            var Automat = new Func<object, object, object, object, object, object, object, object, object, object, object, object, string>((table, id, make, model, year, price, mileage, location, description, link, photoLink, thumbnailLink) => {
+                            var Automat = new Func<object, object, object, object, object, object, object, object, object, object, object, object, string>((table, id, make, model, price, description, mileage, location, photoLink, year, link, thumbnailLink) => {
                                 var resultfinal = table + "->" + id + "\t" + make + "\t" + model + "\t" + price + "\t" + link + "\t" + location + "\t" + photoLink + "\t" + mileage + "\t" + description + "\t" + year + "\t" + thumbnailLink;
                                 MyDebug(resultfinal);
                                 return resultfinal;
@@ -325,15 +323,10 @@ namespace Obsalin
 
                             await delaytask;
                             IsAllowToContinue = true;
-                            DetailTaskCompletionSource.TrySetResult("result");
                         }
-
-                        for (int i = 0; i < 17; i++)
-                        {
-                            ((List<string[]>)Result.Rows).AddRange(dataupdates.Select(x => x.Split('\t')).ToList());
-                        }
+                        DetailTaskCompletionSource.TrySetResult("result");
                     }
-                    catch (Exception ex) { MyDebug($"{ex.Message}\nLanjutan proses Detail"); }
+                    catch (Exception ex) { MyDebug($"{ex.Message}\nLanjutan proses Detail"); DetailTaskCompletionSource.TrySetException(ex); }
                 });
 
                 DetailTask.Start();

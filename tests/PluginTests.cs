@@ -45,8 +45,8 @@ public class PluginTests
     static void OnUiThread(Func<Task> test)
     {
         Task run = null;
-        Ui.Send(state => run = test(), null);
-        Assert.True(run.Wait(60000), "the test did not end");
+        Ui.Post(state => run = test(), null);
+        Assert.True(SpinWait.SpinUntil(() => run != null, 60000) && run.Wait(60000), "the test did not end");
     }
 
     static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
@@ -115,6 +115,16 @@ public class PluginTests
         Assert.Empty(plugin.FrmPlugin.Session.Targets);
         Assert.Equal(2, Field<ProgressBar>(plugin.FrmPlugin, "Progres").Maximum);
         Assert.Empty(new AppPlugin(account, menu).FrmPlugin.Session.Targets);
+
+        // A step that fails (here a detail interval whose minimum passes its maximum) ends the run too.
+        plugin.FrmPlugin.Session.Cfg.IntervalDetailMin = 5;
+        plugin.FrmPlugin.Session.Cfg.IntervalDetailMax = 1;
+        plugin.FrmPlugin.Session.Targets.Add(new LeadTarget { Url = new Uri(Path.Combine(Path.GetTempPath(), "missing-dealer.html")).AbsoluteUri });
+        before = logs.Count;
+        await plugin.Start();
+        await Until(() => logs.Count == before + 3);
+        Assert.False(plugin.FrmPlugin.Session.IsProcessing);
+        Assert.False(Field<System.Windows.Forms.Timer>(plugin.FrmPlugin, "timerSaveSetting").Enabled);
         plugin.PluginForm().Close();
     });
 
@@ -194,15 +204,14 @@ public class PluginTests
     public void GetDetailAddsARowForEachAdvertOfTheListing() => OnUiThread(async () =>
     {
         var plugin = Shown(new AppPlugin(new Account { Code = "DETAIL", Id = 5 }, new TestMenu()));
-        var result = Field<ResultView>(plugin.FrmPlugin, "Result");
         string adverts = JsonConvert.SerializeObject(new
         {
             searchResults = new
             {
                 adverts = new object[]
                 {
-                    new { UsedCar = new { id = "111", make = "Ford", model = "Focus", mileage = 42000 } },
-                    new { NewCar = new { id = "222", make = "Kia", model = "Ceed", advertPrice = "20000" } },
+                    new { UsedCar = new { id = "111", make = "Ford", model = "Focus", priceIndicatorRating = "GOOD", advertDescription = "Clean", mileage = 42000, sellerPostcode = "LS1", manufacturedYear = "2019" } },
+                    new { NewCar = new { id = "222", make = "Kia", model = "Ceed", advertPrice = "20000", description = "New", siteId = "S9", manufacturedYearMonth = "2024-01" } },
                 }
             }
         });
@@ -211,22 +220,28 @@ public class PluginTests
 
         plugin.FrmPlugin.GetDetail();
 
-        await Until(() => result.Rows.Count >= 2);
-        var rows = result.Rows.Select(row => string.Join("\t", row)).ToList();
-        Assert.Contains(rows, row => row.Contains("111\tFord\tFocus") && row.Contains("https://www.autotrader.co.uk/car-details/111"));
-        Assert.Contains(rows, row => row.Contains("222\tKia\tCeed") && row.Contains("https://www.autotrader.co.uk/car-details/222"));
+        // Columns: id, make, model, price, link, location, photo, mileage, description, year, thumbnail.
+        Assert.Equal(new[]
+        {
+            "Kopi Data row: 1u->111|Ford|Focus|GOOD|https://www.autotrader.co.uk/car-details/111|LS1||42000|Clean|2019|",
+            "Kopi Data row: 1u->222|Kia|Ceed|20000|https://www.autotrader.co.uk/car-details/222|S9|||New|2024-01|",
+        }, Field<ResultView>(plugin.FrmPlugin, "Result").Rows.Select(row => string.Join("|", row)));
         plugin.PluginForm().Close();
     });
 
     [Fact]
-    public void GetDetailAddsNoRowForAPageWithoutListingState() => OnUiThread(async () =>
+    public void GetDetailEndsWithNoRowForAPageWithoutAdverts() => OnUiThread(async () =>
     {
         var plugin = Shown(new AppPlugin(new Account { Code = "NOLIST", Id = 6 }, new TestMenu()));
-        await Field<BrowserView>(plugin.FrmPlugin, "Browser").NavigateAndWaitAsync(Page("nolisting.html", "<html><body><p>No adverts</p></body></html>"), 5000);
+        var browser = Field<BrowserView>(plugin.FrmPlugin, "Browser");
 
-        plugin.FrmPlugin.GetDetail();
+        // A listing state that holds no search results, then no listing state at all.
+        foreach (string body in new[] { "<script id='react-apollo-state'>{}</script><pre id='__LISTING_STATE__'>{}</pre>", "<p>No adverts</p>" })
+        {
+            await browser.NavigateAndWaitAsync(Page("nolisting.html", "<html><body>" + body + "</body></html>"), 5000);
+            plugin.FrmPlugin.GetDetail();
+        }
 
-        await Until(() => Field<Task>(plugin.FrmPlugin, "DetailTask").IsCompleted);
         Assert.Empty(Field<ResultView>(plugin.FrmPlugin, "Result").Rows);
         plugin.PluginForm().Close();
     });
