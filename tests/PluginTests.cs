@@ -93,12 +93,13 @@ public class PluginTests
     {
         var account = new Account { Code = "START", Id = 1 };
         var menu = new TestMenu();
+        string missing = new Uri(Path.Combine(Path.GetTempPath(), "missing-dealer.html")).AbsoluteUri;
         var saved = new AppPlugin(account, menu).FrmPlugin;
         saved.Session.Cfg.IntervalDetailMin = saved.Session.Cfg.IntervalDetailMax = 0;
         saved.Session.Targets = new List<LeadTarget>
         {
             new LeadTarget { Url = Page("dealer.html", "<html><head><title>Dealer</title></head><body><a href='/dealer/1'>Dealer</a></body></html>") },
-            new LeadTarget { Url = new Uri(Path.Combine(Path.GetTempPath(), "missing-dealer.html")).AbsoluteUri },
+            new LeadTarget { Url = missing },
         };
         saved.SaveSession(false);
 
@@ -119,7 +120,7 @@ public class PluginTests
         // A step that fails (here a detail interval whose minimum passes its maximum) ends the run too.
         plugin.FrmPlugin.Session.Cfg.IntervalDetailMin = 5;
         plugin.FrmPlugin.Session.Cfg.IntervalDetailMax = 1;
-        plugin.FrmPlugin.Session.Targets.Add(new LeadTarget { Url = new Uri(Path.Combine(Path.GetTempPath(), "missing-dealer.html")).AbsoluteUri });
+        plugin.FrmPlugin.Session.Targets.Add(new LeadTarget { Url = missing });
         before = logs.Count;
         await plugin.Start();
         await Until(() => logs.Count == before + 3);
