@@ -277,9 +277,8 @@ namespace Obsalin
                 AddLog(message, "玎玩玡玨", true);
                 ShowSuccessDialog(message, true);
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                Exception ex = exception;
                 AddLog(string.Format("eny", stage, ex.Message), "\uF2DC\uF2EB\uF2EB\uF2F6\uF2EB", true);
                 StopScrape();
                 timerSaveSetting.Enabled = false;

@@ -215,8 +215,7 @@ namespace Obsalin
                 var list = await WebView.GetElementsByClassName("result-list");
                 if (list.Count >= 1)
                 {
-                    var rows = await list[0].GetElementsByClassName("result-list__listing");
-                    retVal = rows;
+                    retVal = await list[0].GetElementsByClassName("result-list__listing");
                 }
             }
             catch (Exception ex)
@@ -243,7 +242,7 @@ namespace Obsalin
                 {
                     try
                     {
-                        var html = await CoreWebView2.ExecuteScriptAsync("document.documentElement.innerHTML");
+                        await CoreWebView2.ExecuteScriptAsync("document.documentElement.innerHTML");
                         List<string> data = new List<string>();
                         var dataupdates = new List<string>();
                         data.Add($"Kopi Data row: {Result.dt.Rows.Count + 1}");
@@ -319,7 +318,7 @@ namespace Obsalin
                                                      "",
                                                    ""))).ToList();
 
-                            ((List<string[]>)Result.Rows).AddRange(dataupdates.Select(x => x.Split('\t')).ToList());
+                            Result.Rows.AddRange(dataupdates.Select(x => x.Split('\t')).ToList());
 
                             await delaytask;
                             IsAllowToContinue = true;

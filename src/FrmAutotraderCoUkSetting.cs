@@ -9,8 +9,7 @@ namespace Obsalin
     public partial class FrmAutotraderCoUkSetting : UIEditForm
     {
         AppSession Session;
-        bool 
-            SdhInit = false;
+        bool SdhInit = false;
 
         private System.ComponentModel.IContainer components;
         private UITabControl Tab1;
