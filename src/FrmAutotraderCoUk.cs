@@ -250,9 +250,9 @@ namespace Obsalin
                         // parse the document
                         var document = await (await WebView.GetFrame().GetDocumentNodeAsync()).ParseDocumentAsync();
 
-                        var dataplus = document.QuerySelector(@"script[id=""react-apollo-state""]", CancellationToken.None);
+                        var apolloState = document.QuerySelector(@"script[id=""react-apollo-state""]", CancellationToken.None);
 
-                        if (dataplus != null)
+                        if (apolloState != null)
                         {
                             MyDebug("TESTXX");
                             var userDelay = Setting.OtherOptionSetting.DelayTime * 1000;
@@ -260,25 +260,25 @@ namespace Obsalin
 
                             IsAllowToContinue = false;
 
-                            dataplus.SetInnerHtml(dataplus.Html.Replace("%3D%3D", "=="));
+                            apolloState.SetInnerHtml(apolloState.Html.Replace("%3D%3D", "=="));
 
-                            var Automat = new Func<object, object, object, object, object, object, object, object, object, object, object, object, string>((table, id, make, model, price, description, mileage, location, photoLink, year, link, thumbnailLink) => {
-                                var resultfinal = table + "->" + id + "\t" + make + "\t" + model + "\t" + price + "\t" + link + "\t" + location + "\t" + photoLink + "\t" + mileage + "\t" + description + "\t" + year + "\t" + thumbnailLink;
-                                MyDebug(resultfinal);
-                                return resultfinal;
+                            var FormatRow = new Func<object, object, object, object, object, object, object, object, object, object, object, object, string>((table, id, make, model, price, description, mileage, location, photoLink, year, link, thumbnailLink) => {
+                                var row = table + "->" + id + "\t" + make + "\t" + model + "\t" + price + "\t" + link + "\t" + location + "\t" + photoLink + "\t" + mileage + "\t" + description + "\t" + year + "\t" + thumbnailLink;
+                                MyDebug(row);
+                                return row;
                             });
-                            var containerPlus = document.QuerySelectorAll(@"pre[id=""__LISTING_STATE__""]", CancellationToken.None);                
-                            foreach (HtmlElement item in containerPlus)
+                            var listingStates = document.QuerySelectorAll(@"pre[id=""__LISTING_STATE__""]", CancellationToken.None);                
+                            foreach (HtmlElement item in listingStates)
                             {
                              
-                                var container = item.GetInnerHtml().Replace("undefined", "");
-                                var container2 = JsonConvert.DeserializeObject<dynamic>(container);
+                                var listingJson = item.GetInnerHtml().Replace("undefined", "");
+                                var listingState = JsonConvert.DeserializeObject<dynamic>(listingJson);
 
-                                var adverts = container2["searchResults"]["adverts"];
+                                var adverts = listingState["searchResults"]["adverts"];
                                 foreach (var dataResult in adverts)
                                 {
                                     if (dataResult["UsedCar"]!=null)
-                                        dataupdates.AddRange(data.Select(x => (string)(x + Automat("u",
+                                        dataupdates.AddRange(data.Select(x => (string)(x + FormatRow("u",
                                                                                 dataResult["UsedCar"]["id"] ?? "",
                                                                                 dataResult["UsedCar"]["make"] ?? "",
                                                                                 dataResult["UsedCar"]["model"] ?? "",
@@ -291,7 +291,7 @@ namespace Obsalin
                                                                                  string.Format("https://www.autotrader.co.uk/car-details/{0}", dataResult["UsedCar"]["id"] ?? "no id"),
                                                                                 ""))));
                                     if (dataResult["NewCar"]!=null)
-                                        dataupdates.AddRange(data.Select(x => (string)(x + Automat("u",
+                                        dataupdates.AddRange(data.Select(x => (string)(x + FormatRow("u",
                                                                                 dataResult["NewCar"]["id"] ?? "",
                                                                                dataResult["NewCar"]["make"] ?? "",
                                                                                 dataResult["NewCar"]["model"] ?? "",
@@ -305,7 +305,7 @@ namespace Obsalin
                                                                                 ""))));
                                 }
                             }
-                            if (dataupdates.Count() == 0) dataupdates = data.Select(x => (x + Automat("u",
+                            if (dataupdates.Count() == 0) dataupdates = data.Select(x => (x + FormatRow("u",
                                                    "",
                                                    "",
                                                    "",
