@@ -132,11 +132,11 @@ namespace Obsalin
                                         string mapScript = await mapElement.EvaluateFunctionAsync<string>("", mapElement);
                                         if (!string.IsNullOrEmpty(mapScript))
                                         {
-                                            string[] array = global::Extensions.Split(StringHelper.GetBetween(mapScript, "脘腔", "쯒"), "⦧", StringSplitOptions.None);
-                                            if (array.Length > 0)
+                                            string[] coordinates = global::Extensions.Split(StringHelper.GetBetween(mapScript, "脘腔", "쯒"), "⦧", StringSplitOptions.None);
+                                            if (coordinates.Length > 0)
                                             {
-                                                record.Dt.Latitude = array.FirstOrDefault();
-                                                record.Dt.Longitude = array.LastOrDefault();
+                                                record.Dt.Latitude = coordinates.FirstOrDefault();
+                                                record.Dt.Longitude = coordinates.LastOrDefault();
                                             }
                                         }
                                     }
